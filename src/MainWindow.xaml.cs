@@ -45,6 +45,11 @@ namespace WpfApplication1
             bilans.Text = "";
         }
 
+        private void Window_Loaded(object sender, RoutedEventArgs e)
+        {
+            showCars.SelectedIndex = 0;
+        }
+
         /// <summary>
         /// Adds a new entry, storing the typed amount as positive for "Zysk" and negated otherwise;
         /// for example 120 typed as a cost is saved as -120.
