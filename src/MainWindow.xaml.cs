@@ -180,6 +180,7 @@ namespace WpfApplication1
             actualID.Text = "";
             priceTx.Text = "";
             fuelTx.Text = "";
+            updatingID = 0;
 
             btnSave.Opacity = 0;
             btnCancel.Opacity = 0;
@@ -323,6 +324,7 @@ namespace WpfApplication1
                 btnSave.Opacity = 0;
                 btnCancel.Opacity = 0;
 
+                showCars.SelectedIndex = 0;
             }
 
             catch
@@ -399,8 +401,6 @@ namespace WpfApplication1
                     // nothing.
                     float sum = (float.Parse(fuelTx.Text)) * (float.Parse(priceTx.Text));
                     valueTx.Text = ((int)Math.Round(sum)).ToString();
-                    // Only the quantity handler writes the comment, so it records the price
-                    // entered before the quantity.
                     commentTx.Text = "Cena za litr: " + priceTx.Text + " zl, ilosc: " + fuelTx.Text + " litrow";
                 }
                 else
@@ -415,8 +415,8 @@ namespace WpfApplication1
         }
 
         /// <summary>
-        /// Same calculation when the price changes; while the quantity is still empty, parsing it
-        /// throws and the value stays as it was.
+        /// Same calculation and note when the price changes; while the quantity is still empty,
+        /// parsing it throws and the value stays as it was.
         /// </summary>
         private void priceTx_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -426,6 +426,7 @@ namespace WpfApplication1
                 {
                     float sum = (float.Parse(fuelTx.Text)) * (float.Parse(priceTx.Text));
                     valueTx.Text = ((int)Math.Round(sum)).ToString();
+                    commentTx.Text = "Cena za litr: " + priceTx.Text + " zl, ilosc: " + fuelTx.Text + " litrow";
                 }
                 else
                 {
