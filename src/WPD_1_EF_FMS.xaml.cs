@@ -5,8 +5,8 @@ using System.Windows.Controls;
 namespace WpfApplication1
 {
     /// <summary>
-    /// Entity mapped to the FlotaDBEntities table; Wartość is stored signed, positive for income
-    /// and negative for costs, and Data holds the DatePicker text rather than a date.
+    /// Entity mapped to the Sytuacje table of FlotaDBEntities; Wartość is stored signed, positive
+    /// for income and negative for costs, and Data holds the DatePicker text rather than a date.
     /// </summary>
     public class Sytuacje
     {
